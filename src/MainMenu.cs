@@ -341,7 +341,7 @@ public class MainMenu : MonoBehaviour
             
             if(leaderboard.HitTest(fingerPos)==true)
             {
-				GameCenterBinding.showLeaderboardWithTimeScopeAndLeaderboard(GameCenterLeaderboardTimeScope.Today,"th.co.dralano.theuntoldlegend2");
+				GameCenterBinding.showLeaderboardWithTimeScopeAndLeaderboard(GameCenterLeaderboardTimeScope.Today,"com.example.game.leaderboard");
             }
 			
 			

@@ -619,10 +619,11 @@ public  class Player : MonoBehaviour
 							PlayerPrefs.DeleteKey ("Resume");
 							
 							SystemLib.score = SystemLib.score + BonusScore(SystemLib.totalTime);
+							// Saved first: the check carries displaced rows down through SystemLib.score.
+							PlayerPrefs.SetInt("score", SystemLib.score);
 							// The cast drops fractional seconds before the highscore check.
 							HighscoreManager.CheckNewHighscore((int)SystemLib.totalTime);
 							
-							PlayerPrefs.SetInt("score", SystemLib.score);
 							SystemLib.reset();
 							Application.LoadLevel("game_end");
 						}

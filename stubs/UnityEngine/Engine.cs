@@ -13,9 +13,9 @@ using System.Reflection;
 namespace UnityEngine
 {
 	/// <summary>
-	/// The player loop. Each frame: Awake and OnEnable for new objects, Start, FixedUpdate and the
-	/// physics step, Update, the coroutines, LateUpdate, then the objects due to go, then a scene
-	/// load.
+	/// The player loop. Each frame: Start for new scripts, FixedUpdate and the physics step, Update,
+	/// the coroutines, LateUpdate, then the objects due to go, then a scene load, which wakes the
+	/// new scene's scripts (Awake and OnEnable) once the start has built and wired it.
 	/// </summary>
 	public static class Engine
 	{
@@ -93,11 +93,6 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			foreach (MonoBehaviour script in Scripts())
 			{
-				if (!script.awoken)
-					Wake(script);
-			}
-			foreach (MonoBehaviour script in Scripts())
-			{
 				if (!script.started && script.gameObject.activeSelf && !script.destroyed)
 				{
 					script.started = true;
@@ -130,6 +125,8 @@ namespace UnityEngine
 				Unload();
 				Application.loadedLevelName = level;
 				LoadScene(level);
+				foreach (MonoBehaviour script in Scripts())
+					Wake(script);
 			}
 		}
 

@@ -30,6 +30,14 @@ namespace UnityEngine
 			return Engine.Instantiate(original, position, rotation);
 		}
 
+		/// <summary>
+		/// The components of this type on the active objects of the scene.
+		/// </summary>
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			return Engine.scene.Where(go => go.activeSelf).SelectMany(go => go.components.OfType<T>()).ToArray();
+		}
+
 		public static bool operator ==(Object a, Object b)
 		{
 			bool aNull = ReferenceEquals(a, null) || a.destroyed;
