@@ -125,7 +125,7 @@ public static class Scenes
 		Box(new GameObject("Ground"), new Vector3(0, -1, 150), new Vector3(1000, 2, 1000));
 		GameObject orge = new GameObject("Orge");
 		orge.tag = "Orge";
-		Box(orge, new Vector3(0, 0, 115), new Vector3(4, 4, 4));
+		Box(orge, new Vector3(0, 0, 115), new Vector3(8, 8, 8));
 
 		//HUD
 		GUIManagers hud = new GameObject("HUD").AddComponent<GUIManagers>();
