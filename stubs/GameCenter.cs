@@ -1,6 +1,6 @@
 // Plain stand-in for Game Center's plugin, a sign-in and leaderboard service that is not rebuilt
 // here: one local player who is always signed in when asked, and boards kept in memory for the
-// run, each holding that player's best score. Opening a board prints its entries.
+// run, each holding that player's best score. A report and an opened board are printed.
 using System;
 using System.Collections.Generic;
 
@@ -12,8 +12,8 @@ public enum GameCenterLeaderboardTimeScope
 }
 
 /// <summary>
-/// Signs the local player in, keeps the best score reported to each board, and shows a board as
-/// lines on standard output.
+/// Signs the local player in, keeps the best score reported to each board, and prints each report
+/// and each board opened.
 /// </summary>
 public static class GameCenterBinding
 {
@@ -47,6 +47,7 @@ public static class GameCenterBinding
 
 	public static void reportScore(long score, string leaderboardId)
 	{
+		Console.WriteLine("score " + score + " reported to " + leaderboardId);
 		if (!best.ContainsKey(leaderboardId) || score > best[leaderboardId])
 			best[leaderboardId] = score;
 	}

@@ -125,7 +125,8 @@ public class MenuTests : Play
 		while (Scene != "mainmenu")
 			Do("wait 0.02");
 		Assert.Equal(0, SystemLib.score);
-		Do("wait 6.1", "tap 240 85");
+		Do("wait 0.1");
+		Assert.Single(screen.ToString().Split('\n'), line => line.StartsWith("score 400000 reported to com.example.game.leaderboard"));
 		Assert.DoesNotContain("500000", screen.ToString());
 
 		PlayerPrefs.SetInt("fullstory", 0);
