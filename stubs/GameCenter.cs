@@ -4,6 +4,9 @@
 using System;
 using System.Collections.Generic;
 
+/// <summary>
+/// Which scores of a board are shown.
+/// </summary>
 public enum GameCenterLeaderboardTimeScope
 {
 	Today,

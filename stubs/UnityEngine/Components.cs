@@ -52,6 +52,9 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>
+	/// What an animation does at its end.
+	/// </summary>
 	public enum WrapMode
 	{
 		Default,

@@ -375,6 +375,9 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get; internal set; }
 	}
 
+	/// <summary>
+	/// Where a finger is in its touch.
+	/// </summary>
 	public enum TouchPhase
 	{
 		Began,
@@ -427,6 +430,9 @@ namespace UnityEngine
 		public static int height;
 	}
 
+	/// <summary>
+	/// Whether and how the network can be reached.
+	/// </summary>
 	public enum NetworkReachability
 	{
 		NotReachable,
