@@ -3,7 +3,6 @@
 // touches, follows Application.LoadLevel and prints what the screen shows.
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 

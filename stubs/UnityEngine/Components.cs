@@ -238,7 +238,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
 
 		public Transform transform
@@ -294,7 +293,6 @@ namespace UnityEngine
 					nearest = enter;
 					found = true;
 					hitInfo.collider = box;
-					hitInfo.distance = enter;
 					hitInfo.point = ray.origin + ray.direction * enter;
 				}
 			}
