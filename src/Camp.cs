@@ -105,9 +105,9 @@ public class Camp : MonoBehaviour
         rect = HP[1].pixelInset;
         rect.y = num3;
         HP[1].pixelInset = rect;
-        // Fill width is proportional to Life. For example, a width of 100, MaximumLife 80 and Life
-        // 30 give 37.5.
-        x = (newRect.width / MaximumLife) * Life;
+        // Fill width is proportional to Life, and empty at or below zero. For example, a width of
+        // 100, MaximumLife 80 and Life 30 give 37.5.
+        x = (newRect.width / MaximumLife) * Math.Max(Life, 0);
         rect = HP[1].pixelInset;
         rect.width = x;
         HP[1].pixelInset = rect;

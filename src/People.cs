@@ -32,8 +32,8 @@ public class People : MonoBehaviour {
 	
 	public void Update ()
 	{
-		// Once at camp, moveDirection is no longer recomputed, so FixedUpdate keeps applying the
-		// last velocity.
+		// Once at camp, moveDirection is no longer recomputed and stays cleared, so the villager
+		// stops.
 		if(OnCamp==false)
 		{
 			MoveAround(campTarget);
@@ -60,7 +60,7 @@ public class People : MonoBehaviour {
 				
 		lookRotation = Quaternion.LookRotation(moveDirection);
 		
-		float f = Mathf.Lerp(Player.eulerAngles.y, lookRotation.eulerAngles.y, Time.deltaTime*100);
+		float f = Mathf.LerpAngle(Player.eulerAngles.y, lookRotation.eulerAngles.y, Time.deltaTime*100);
 		Vector3 x = Player.eulerAngles;
 		x.y = f;
 		Player.eulerAngles = x;
@@ -73,6 +73,7 @@ public class People : MonoBehaviour {
 		if(hit.tag=="Camp")
 		{
 			OnCamp=true;
+			moveDirection = Vector3.zero;
 		}
 	}
 }

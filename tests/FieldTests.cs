@@ -139,6 +139,7 @@ public class FieldTests : Play
 		Do("hit 2 OrgeArrowATK");
 		Assert.Equal(-70, camp.Life);
 		Assert.Equal("CollapseCamp", camp.tag);
+		Assert.Equal(0, Find<GUITexture>("HP2").pixelInset.width);
 		Do("wait 0.1", "hit 2 OrgeATK");
 		Assert.Equal("Building0(Clone)", GameObject.FindGameObjectsWithTag("Camp02").Single().name);
 		Assert.Equal(-70, camp.Life);

@@ -239,6 +239,15 @@ namespace UnityEngine
 			return a + (b - a) * Math.Clamp(t, 0, 1);
 		}
 
+		/// <summary>
+		/// Lerp between two angles in degrees, the short way round.
+		/// </summary>
+		public static float LerpAngle(float a, float b, float t)
+		{
+			float delta = ((b - a) % 360 + 540) % 360 - 180;
+			return a + delta * Math.Clamp(t, 0, 1);
+		}
+
 		public static int FloorToInt(float f)
 		{
 			return (int)Math.Floor(f);
