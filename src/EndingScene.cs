@@ -9,6 +9,7 @@ using System.Collections;
 public class EndingScene : MonoBehaviour {
 	public GUITexture next;
 	private bool loadscene = new bool();
+	private bool nextPressed = new bool();
 	
 	public GUITexture FadeScreen;
 	public AudioSource sound;
@@ -36,7 +37,8 @@ public class EndingScene : MonoBehaviour {
 		if(Input.touchCount > 0){
 			for(int i = 0; i < Input.touches.Length; i++) {
 				if(Input.touches[i].phase == TouchPhase.Began){
-					if(next.HitTest(Input.touches[i].position)){
+					if(!nextPressed && next.HitTest(Input.touches[i].position)){
+						nextPressed = true;
 						sound.Play();
 						StartCoroutine(LoadScene("highscore",next));
 					}
@@ -44,7 +46,8 @@ public class EndingScene : MonoBehaviour {
 			}
 		}else if(Input.GetMouseButtonDown(0)){
 		
-			if(next.HitTest(Input.mousePosition)){
+			if(!nextPressed && next.HitTest(Input.mousePosition)){
+				nextPressed = true;
 				sound.Play();
 				StartCoroutine(LoadScene("highscore",next));
 			}

@@ -138,11 +138,11 @@ public class HighscoreManager : MonoBehaviour {
 				curTotalTime = tmpTime;
 				SystemLib.score = tmpScr;
 			}else if(SystemLib.score == SystemLib.highscore[i]){
-				if(!chkTmp){
-					chkTmp = true;
-					newHigh = i;
-				}
 				if(curTotalTime < SystemLib.hightime[i]){
+					if(!chkTmp){
+						chkTmp = true;
+						newHigh = i;
+					}
 					tmpTime = (int)SystemLib.hightime[i];
 					tmpScr = SystemLib.highscore[i];
 					SystemLib.hightime[i] = curTotalTime;

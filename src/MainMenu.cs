@@ -300,8 +300,8 @@ public class MainMenu : MonoBehaviour
 	public void FingerGestures_OnTap (Vector2 fingerPos, int tapCount)
 	{
 
-        // Taps are ignored until the buttons have been shown.
-        if(waitForStartGame == false)
+        // Taps are ignored until the buttons have been shown, and once a choice is loading.
+        if(waitForStartGame == false && loadscene == false)
         {
             if(newgame.HitTest(fingerPos)==true)
             {
