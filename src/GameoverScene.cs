@@ -17,6 +17,7 @@ public class GameoverScene : MonoBehaviour {
 	public AudioSource SFX;
 	public AudioClip[] ClickSound;
 	private bool setScore = new bool();
+	private bool buttonPressed = new bool();
 
 
 	// Update is called once per frame
@@ -46,7 +47,8 @@ public class GameoverScene : MonoBehaviour {
 		if(Input.touchCount > 0){
 			for(int i = 0; i < Input.touches.Length; i++) {
 				if(Input.touches[i].phase == TouchPhase.Began){
-					if(Retry.HitTest(Input.touches[i].position)){
+					if(!buttonPressed && Retry.HitTest(Input.touches[i].position)){
+						buttonPressed = true;
 						SFX.clip = ClickSound[0];
 						SFX.Play();
 
@@ -66,7 +68,8 @@ public class GameoverScene : MonoBehaviour {
 						
 						StartCoroutine(LoadScene("gameplay"+SystemLib.Level,Retry));
 				}
-				if(GiveUp.HitTest(Input.touches[i].position)){
+				if(!buttonPressed && GiveUp.HitTest(Input.touches[i].position)){
+						buttonPressed = true;
 						SFX.clip = ClickSound[1];
 						SFX.Play();
 						
@@ -87,13 +90,15 @@ public class GameoverScene : MonoBehaviour {
 			}
 		}else if(Input.GetMouseButtonDown(0)){
 		
-			if(Retry.HitTest(Input.mousePosition)){
+			if(!buttonPressed && Retry.HitTest(Input.mousePosition)){
+				buttonPressed = true;
 				SFX.clip = ClickSound[0];
 				SFX.Play();
 
 				StartCoroutine(LoadScene("loaddata",Retry));
 			}
-			if(GiveUp.HitTest(Input.mousePosition)){
+			if(!buttonPressed && GiveUp.HitTest(Input.mousePosition)){
+				buttonPressed = true;
 				SFX.clip = ClickSound[1];
 				SFX.Play();
 

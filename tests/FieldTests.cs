@@ -217,8 +217,9 @@ public class FieldTests : Play
 		Assert.Equal("gameplay2", Scene);
 		Assert.Equal(1000, PlayerPrefs.GetInt("score"));
 		Lose();
-		Do("wait 3.1", "tap 170 75", "wait 1.5");
+		Do("wait 3.1", "tap 170 75", "tap 330 75", "wait 1.5");
 		Assert.Equal(0, PlayerPrefs.GetInt("score"));
+		Assert.True(PlayerPrefs.HasKey("Resume"));
 		Lose();
 		Do("wait 3.1", "tap 330 75", "wait 1.5");
 		Assert.Equal("highscore", Scene);
