@@ -14,7 +14,7 @@ public class Camp : MonoBehaviour
     public int gainLife = 10;
     public BoxCollider CampCollider;
     public GameObject CampTarget;
-    private Transform q;
+    private Transform modelTransform;
     private GameObject CampModel;
     public string tagName = "Camp01";
     /// <summary>
@@ -55,28 +55,20 @@ public class Camp : MonoBehaviour
         newRect = HP[0].pixelInset;
         maxHP = newRect.width;
         halfWidth = maxHP / 2;
-        float width = newRect.width;
         Rect rect = HP[0].pixelInset;
-        rect.width = width;
+        rect.width = newRect.width;
+        rect.height = newRect.height;
         HP[0].pixelInset = rect;
-        width = newRect.height;
-        rect = HP[0].pixelInset;
-        rect.height = width;
-        HP[0].pixelInset = rect;
-        width = newRect.width;
         rect = HP[1].pixelInset;
-        rect.width = width;
-        HP[1].pixelInset = rect;
-        width = newRect.height;
-        rect = HP[1].pixelInset;
-        rect.height = width;
+        rect.width = newRect.width;
+        rect.height = newRect.height;
         HP[1].pixelInset = rect;
         // Start fails unless an object tagged "MainCamera" exists.
         cam = GameObject.FindWithTag("MainCamera").camera;
         // The camp starts at Building[1] with level 1, so the band for Life 1..1000 does not swap
         // the model again on the first frame.
-        q = (Transform)Instantiate(Building[1], transform.position, transform.rotation);
-        q.gameObject.tag = tagName;
+        modelTransform = (Transform)Instantiate(Building[1], transform.position, transform.rotation);
+        modelTransform.gameObject.tag = tagName;
         // The model is found by its tag. tagName has to be unique to this camp, or another camp's
         // model may be returned and later destroyed.
         CampModel = GameObject.FindWithTag(tagName);
@@ -89,27 +81,16 @@ public class Camp : MonoBehaviour
     public void LateUpdate()
     {
         hpPosition = cam.WorldToScreenPoint(transform.position);
-        float x = hpPosition.x - halfWidth;
         Rect rect = HP[0].pixelInset;
-        rect.x = x;
+        rect.x = hpPosition.x - halfWidth;
+        rect.y = hpPosition.y - 40 * ratio;
         HP[0].pixelInset = rect;
-        float num2 = hpPosition.y - 40 * ratio;
-        rect = HP[0].pixelInset;
-        rect.y = num2;
-        HP[0].pixelInset = rect;
-        x = hpPosition.x - halfWidth;
         rect = HP[1].pixelInset;
-        rect.x = x;
-        HP[1].pixelInset = rect;
-        float num3 = hpPosition.y - 40 * ratio;
-        rect = HP[1].pixelInset;
-        rect.y = num3;
-        HP[1].pixelInset = rect;
+        rect.x = hpPosition.x - halfWidth;
+        rect.y = hpPosition.y - 40 * ratio;
         // Fill width is proportional to Life, and empty at or below zero. For example, a width of
         // 100, MaximumLife 80 and Life 30 give 37.5.
-        x = (newRect.width / MaximumLife) * Math.Max(Life, 0);
-        rect = HP[1].pixelInset;
-        rect.width = x;
+        rect.width = (newRect.width / MaximumLife) * Math.Max(Life, 0);
         HP[1].pixelInset = rect;
     }
 
@@ -182,8 +163,8 @@ public class Camp : MonoBehaviour
             {
                 Instantiate(campDestroyEffect, transform.position, Quaternion.identity);
                 Destroy(CampModel);
-                q = (Transform)Instantiate(Building[0], transform.position, transform.rotation);
-                q.gameObject.tag = tagName;
+                modelTransform = (Transform)Instantiate(Building[0], transform.position, transform.rotation);
+                modelTransform.gameObject.tag = tagName;
                 CampModel = GameObject.FindWithTag(tagName);
                 // clip[2] is the collapse sound.
                 sound.clip = clip[2];
@@ -192,9 +173,8 @@ public class Camp : MonoBehaviour
                 CampCollider.size = new Vector3(2f, 2f, 2f);
                 CampCollider.center = new Vector3(0f, 0f, 0f);
                 CampTarget.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
-                int num = 0;
                 Vector3 localPosition = CampTarget.transform.localPosition;
-                localPosition.x = num;
+                localPosition.x = 0;
                 CampTarget.transform.localPosition = localPosition;
             }
         }
@@ -220,27 +200,26 @@ public class Camp : MonoBehaviour
             // are reachable only if it is raised. Building needs at least 17 entries.
             if (Life > 15000 && Life <= 16000)
             {
-                if (buildingLevel != 0x10)
+                if (buildingLevel != 16)
                 {
                     Destroy(CampModel);
-                    q = (Transform)Instantiate(Building[0x10], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    modelTransform = (Transform)Instantiate(Building[16], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     // The top band can only be reached from below, so it always plays the upgrade
                     // clip.
                     sound.clip = clip[1];
                     sound.Play();
-                    buildingLevel = 0x10;
+                    buildingLevel = 16;
                     // Collider, marker scale and marker x grow in steps: 2/0.25/0 up to level 3, a
                     // 3-unit box with marker 0.3 for levels 4..6, marker 0.4 at x 0.5 from level
                     // 7, and a 4-high box from level 13.
                     CampCollider.size = new Vector3(3.5f, 4f, 2f);
                     CampCollider.center = new Vector3(0.5f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
-                    float num2 = 0.5f;
-                    Vector3 vector2 = CampTarget.transform.localPosition;
-                    vector2.x = num2;
-                    CampTarget.transform.localPosition = vector2;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0.5f;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
             else if (Life > 14000 && Life <= 15000)
@@ -248,8 +227,8 @@ public class Camp : MonoBehaviour
                 if (buildingLevel != 15)
                 {
                     Destroy(CampModel);
-                    q = (Transform)Instantiate(Building[15], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    modelTransform = (Transform)Instantiate(Building[15], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     // clip[0] plays when the level drops and clip[1] when it rises.
                     if (buildingLevel > 15)
@@ -266,10 +245,9 @@ public class Camp : MonoBehaviour
                     CampCollider.size = new Vector3(3.5f, 4f, 2f);
                     CampCollider.center = new Vector3(0.5f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
-                    float num3 = 0.5f;
-                    Vector3 vector3 = CampTarget.transform.localPosition;
-                    vector3.x = num3;
-                    CampTarget.transform.localPosition = vector3;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0.5f;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
             else if (Life > 13000 && Life <= 14000)
@@ -277,8 +255,8 @@ public class Camp : MonoBehaviour
                 if (buildingLevel != 14)
                 {
                     Destroy(CampModel);
-                    q = (Transform)Instantiate(Building[14], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    modelTransform = (Transform)Instantiate(Building[14], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     if (buildingLevel > 14)
                     {
@@ -294,10 +272,9 @@ public class Camp : MonoBehaviour
                     CampCollider.size = new Vector3(3.5f, 4f, 2f);
                     CampCollider.center = new Vector3(0.5f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
-                    float num4 = 0.5f;
-                    Vector3 vector4 = CampTarget.transform.localPosition;
-                    vector4.x = num4;
-                    CampTarget.transform.localPosition = vector4;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0.5f;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
             else if (Life > 12000 && Life <= 13000)
@@ -305,8 +282,8 @@ public class Camp : MonoBehaviour
                 if (buildingLevel != 13)
                 {
                     Destroy(CampModel);
-                    q = (Transform)Instantiate(Building[13], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    modelTransform = (Transform)Instantiate(Building[13], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     if (buildingLevel > 13)
                     {
@@ -322,10 +299,9 @@ public class Camp : MonoBehaviour
                     CampCollider.size = new Vector3(3.5f, 4f, 2f);
                     CampCollider.center = new Vector3(0.5f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
-                    float num5 = 0.5f;
-                    Vector3 vector5 = CampTarget.transform.localPosition;
-                    vector5.x = num5;
-                    CampTarget.transform.localPosition = vector5;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0.5f;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
             else if (Life > 11000 && Life <= 12000)
@@ -333,8 +309,8 @@ public class Camp : MonoBehaviour
                 if (buildingLevel != 12)
                 {
                     Destroy(CampModel);
-                    q = (Transform)Instantiate(Building[12], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    modelTransform = (Transform)Instantiate(Building[12], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     if (buildingLevel > 12)
                     {
@@ -350,10 +326,9 @@ public class Camp : MonoBehaviour
                     CampCollider.size = new Vector3(3f, 3f, 2f);
                     CampCollider.center = new Vector3(0.5f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
-                    float num6 = 0.5f;
-                    Vector3 vector6 = CampTarget.transform.localPosition;
-                    vector6.x = num6;
-                    CampTarget.transform.localPosition = vector6;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0.5f;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
             else if (Life > 10000 && Life <= 11000)
@@ -361,8 +336,8 @@ public class Camp : MonoBehaviour
                 if (buildingLevel != 11)
                 {
                     Destroy(CampModel);
-                    q = (Transform)Instantiate(Building[11], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    modelTransform = (Transform)Instantiate(Building[11], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     if (buildingLevel > 11)
                     {
@@ -379,10 +354,9 @@ public class Camp : MonoBehaviour
                     // This band alone centres the collider at −0.5 on x.
                     CampCollider.center = new Vector3(-0.5f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
-                    float num7 = 0.5f;
-                    Vector3 vector7 = CampTarget.transform.localPosition;
-                    vector7.x = num7;
-                    CampTarget.transform.localPosition = vector7;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0.5f;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
             else if (Life > 9000 && Life <= 10000)
@@ -390,8 +364,8 @@ public class Camp : MonoBehaviour
                 if (buildingLevel != 10)
                 {
                     Destroy(CampModel);
-                    q = (Transform)Instantiate(Building[10], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    modelTransform = (Transform)Instantiate(Building[10], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     if (buildingLevel > 10)
                     {
@@ -407,10 +381,9 @@ public class Camp : MonoBehaviour
                     CampCollider.size = new Vector3(3f, 3f, 2f);
                     CampCollider.center = new Vector3(0.5f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
-                    float num8 = 0.5f;
-                    Vector3 vector8 = CampTarget.transform.localPosition;
-                    vector8.x = num8;
-                    CampTarget.transform.localPosition = vector8;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0.5f;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
             else if (Life > 8000 && Life <= 9000)
@@ -418,8 +391,8 @@ public class Camp : MonoBehaviour
                 if (buildingLevel != 9)
                 {
                     Destroy(CampModel);
-                    q = (Transform)Instantiate(Building[9], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    modelTransform = (Transform)Instantiate(Building[9], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     if (buildingLevel > 9)
                     {
@@ -435,19 +408,18 @@ public class Camp : MonoBehaviour
                     CampCollider.size = new Vector3(3f, 3f, 2f);
                     CampCollider.center = new Vector3(0.5f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
-                    float num9 = 0.5f;
-                    Vector3 vector9 = CampTarget.transform.localPosition;
-                    vector9.x = num9;
-                    CampTarget.transform.localPosition = vector9;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0.5f;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
-            else if (Life > 0x1b58 && Life <= 0x1f40)
+            else if (Life > 7000 && Life <= 8000)
             {
                 if (buildingLevel != 8)
                 {
                     Destroy(CampModel);
-                    q = (Transform)Instantiate(Building[8], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    modelTransform = (Transform)Instantiate(Building[8], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     if (buildingLevel > 8)
                     {
@@ -463,19 +435,18 @@ public class Camp : MonoBehaviour
                     CampCollider.size = new Vector3(3f, 3f, 2f);
                     CampCollider.center = new Vector3(0.5f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
-                    float num10 = 0.5f;
-                    Vector3 vector10 = CampTarget.transform.localPosition;
-                    vector10.x = num10;
-                    CampTarget.transform.localPosition = vector10;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0.5f;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
-            else if (Life > 0x1770 && Life <= 0x1b58)
+            else if (Life > 6000 && Life <= 7000)
             {
                 if (buildingLevel != 7)
                 {
                     Destroy(CampModel);
-                    q = (Transform)Instantiate(Building[7], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    modelTransform = (Transform)Instantiate(Building[7], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     if (buildingLevel > 7)
                     {
@@ -491,19 +462,18 @@ public class Camp : MonoBehaviour
                     CampCollider.size = new Vector3(3f, 3f, 2f);
                     CampCollider.center = new Vector3(0.5f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
-                    float num11 = 0.5f;
-                    Vector3 vector11 = CampTarget.transform.localPosition;
-                    vector11.x = num11;
-                    CampTarget.transform.localPosition = vector11;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0.5f;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
-            else if (Life > 0x1388 && Life <= 0x1770)
+            else if (Life > 5000 && Life <= 6000)
             {
                 if (buildingLevel != 6)
                 {
                     Destroy(CampModel);
-                    q = (Transform)Instantiate(Building[6], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    modelTransform = (Transform)Instantiate(Building[6], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     if (buildingLevel > 6)
                     {
@@ -519,19 +489,18 @@ public class Camp : MonoBehaviour
                     CampCollider.size = new Vector3(3f, 3f, 2f);
                     CampCollider.center = new Vector3(0.5f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
-                    int num12 = 0;
-                    Vector3 vector12 = CampTarget.transform.localPosition;
-                    vector12.x = num12;
-                    CampTarget.transform.localPosition = vector12;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
-            else if (Life > 0xfa0 && Life <= 0x1388)
+            else if (Life > 4000 && Life <= 5000)
             {
                 if (buildingLevel != 5)
                 {
                     Destroy(CampModel);
-                    q = (Transform)Instantiate(Building[5], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    modelTransform = (Transform)Instantiate(Building[5], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     if (buildingLevel > 5)
                     {
@@ -547,19 +516,18 @@ public class Camp : MonoBehaviour
                     CampCollider.size = new Vector3(3f, 3f, 2f);
                     CampCollider.center = new Vector3(0.5f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
-                    int num13 = 0;
-                    Vector3 vector13 = CampTarget.transform.localPosition;
-                    vector13.x = num13;
-                    CampTarget.transform.localPosition = vector13;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
-            else if (Life > 0xbb8 && Life <= 0xfa0)
+            else if (Life > 3000 && Life <= 4000)
             {
                 if (buildingLevel != 4)
                 {
                     Destroy(CampModel);
-                    q = (Transform)Instantiate(Building[4], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    modelTransform = (Transform)Instantiate(Building[4], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     if (buildingLevel > 4)
                     {
@@ -575,19 +543,18 @@ public class Camp : MonoBehaviour
                     CampCollider.size = new Vector3(3f, 3f, 2f);
                     CampCollider.center = new Vector3(0.5f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
-                    int num14 = 0;
-                    Vector3 vector14 = CampTarget.transform.localPosition;
-                    vector14.x = num14;
-                    CampTarget.transform.localPosition = vector14;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
-            else if (Life > 0x7d0 && Life <= 0xbb8)
+            else if (Life > 2000 && Life <= 3000)
             {
                 if (buildingLevel != 3)
                 {
                     Destroy(CampModel);
-                    q = (Transform)Instantiate(Building[3], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    modelTransform = (Transform)Instantiate(Building[3], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     if (buildingLevel > 3)
                     {
@@ -603,19 +570,18 @@ public class Camp : MonoBehaviour
                     CampCollider.size = new Vector3(2f, 2f, 2f);
                     CampCollider.center = new Vector3(0f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
-                    int num15 = 0;
-                    Vector3 vector15 = CampTarget.transform.localPosition;
-                    vector15.x = num15;
-                    CampTarget.transform.localPosition = vector15;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
-            else if (Life > 0x3e8 && Life <= 0x7d0)
+            else if (Life > 1000 && Life <= 2000)
             {
                 if (buildingLevel != 2)
                 {
-                    Destroy(q.gameObject);
-                    q = (Transform)Instantiate(Building[2], transform.position, transform.rotation);
-                    q.gameObject.tag = tagName;
+                    Destroy(modelTransform.gameObject);
+                    modelTransform = (Transform)Instantiate(Building[2], transform.position, transform.rotation);
+                    modelTransform.gameObject.tag = tagName;
                     CampModel = GameObject.FindWithTag(tagName);
                     if (buildingLevel > 2)
                     {
@@ -631,17 +597,16 @@ public class Camp : MonoBehaviour
                     CampCollider.size = new Vector3(2f, 2f, 2f);
                     CampCollider.center = new Vector3(0f, 0f, 0f);
                     CampTarget.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
-                    int num16 = 0;
-                    Vector3 vector16 = CampTarget.transform.localPosition;
-                    vector16.x = num16;
-                    CampTarget.transform.localPosition = vector16;
+                    Vector3 localPosition = CampTarget.transform.localPosition;
+                    localPosition.x = 0;
+                    CampTarget.transform.localPosition = localPosition;
                 }
             }
-            else if ((Life > 0) && (Life <= 0x3e8) && (buildingLevel != 1))
+            else if ((Life > 0) && (Life <= 1000) && (buildingLevel != 1))
             {
-                Destroy(q.gameObject);
-                q = (Transform)Instantiate(Building[1], transform.position, transform.rotation);
-                q.gameObject.tag = tagName;
+                Destroy(modelTransform.gameObject);
+                modelTransform = (Transform)Instantiate(Building[1], transform.position, transform.rotation);
+                modelTransform.gameObject.tag = tagName;
                 CampModel = GameObject.FindWithTag(tagName);
                 if (buildingLevel > 1)
                 {
@@ -657,10 +622,9 @@ public class Camp : MonoBehaviour
                 CampCollider.size = new Vector3(2f, 2f, 2f);
                 CampCollider.center = new Vector3(0f, 0f, 0f);
                 CampTarget.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
-                int num17 = 0;
-                Vector3 vector17 = CampTarget.transform.localPosition;
-                vector17.x = num17;
-                CampTarget.transform.localPosition = vector17;
+                Vector3 localPosition = CampTarget.transform.localPosition;
+                localPosition.x = 0;
+                CampTarget.transform.localPosition = localPosition;
             }
         }
     }
