@@ -8,8 +8,8 @@ using System.Collections;
 [Serializable()]
 public class EndingScene : MonoBehaviour {
 	public GUITexture next;
-	private bool loadscene = new bool();
-	private bool nextPressed = new bool();
+	private bool loadscene;
+	private bool nextPressed;
 	
 	public GUITexture FadeScreen;
 	public AudioSource sound;

@@ -11,13 +11,13 @@ public class GameoverScene : MonoBehaviour {
 	public GUITexture Retry;
 	public GUITexture GiveUp;
 	public Transform blood;
-	private bool loadscene = new bool();
+	private bool loadscene;
 	
 	public GUITexture FadeScreen;
 	public AudioSource SFX;
 	public AudioClip[] ClickSound;
-	private bool setScore = new bool();
-	private bool buttonPressed = new bool();
+	private bool setScore;
+	private bool buttonPressed;
 
 
 	// Update is called once per frame

@@ -119,15 +119,15 @@ public class HighscoreManager : MonoBehaviour {
 	/// displaced entry down each row like a bubble.
 	/// </summary>
 	static public void  CheckNewHighscore ( int curTotalTime  ){
-		var tmpTime = new int();
-		var tmpScr = new int();
-		var chkTmp = false;
+		int tmpTime;
+		int tmpScr;
+		var newHighSet = false;
 		for(int i = 0;i < 10;i++){
 			// A higher score takes the row and the old row's values become the carry, so each
 			// lower entry shifts down one and the tenth falls off.
 			if(SystemLib.score > SystemLib.highscore[i]){
-				if(!chkTmp){
-					chkTmp = true;
+				if(!newHighSet){
+					newHighSet = true;
 					newHigh = i;
 				}
 				// Stored times are truncated to whole seconds when carried down.
@@ -139,8 +139,8 @@ public class HighscoreManager : MonoBehaviour {
 				SystemLib.score = tmpScr;
 			}else if(SystemLib.score == SystemLib.highscore[i]){
 				if(curTotalTime < SystemLib.hightime[i]){
-					if(!chkTmp){
-						chkTmp = true;
+					if(!newHighSet){
+						newHighSet = true;
 						newHigh = i;
 					}
 					tmpTime = (int)SystemLib.hightime[i];

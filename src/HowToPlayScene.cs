@@ -10,7 +10,7 @@ using System.Collections;
 public class HowToPlayScene : MonoBehaviour {
 	public GUITexture play;
 	public GUITexture back;
-	private bool loadscene = new bool();
+	private bool loadscene;
 	public GUITexture FadeScreen;
 	public AudioSource sound;
 	private float timing;

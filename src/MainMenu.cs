@@ -242,28 +242,23 @@ public class MainMenu : MonoBehaviour
 
 	public void Update ()
 	{
-		float a;
-		Color x;
-		float y;
-		Color z;
+		Color fade;
 		// Until a button is chosen the overlay fades out at half alpha per second, about two
 		// seconds from opaque. After a choice it fades back in at one alpha per second.
 		if(loadscene == false)
 		{
-			if ((FadeScreen.color.a <= 0) == false)
+			if (FadeScreen.color.a > 0)
 			{
-				a = FadeScreen.color.a-Time.deltaTime/2;
-				x = FadeScreen.color;
-				x.a = a;
-				FadeScreen.color = x;
+				fade = FadeScreen.color;
+				fade.a = fade.a-Time.deltaTime/2;
+				FadeScreen.color = fade;
 			}
 		}
-		else if ((FadeScreen.color.a >= 1) == false)
+		else if (FadeScreen.color.a < 1)
 		{
-			y = FadeScreen.color.a+Time.deltaTime;
-			z = FadeScreen.color;
-			z.a = y;
-			FadeScreen.color = z;
+			fade = FadeScreen.color;
+			fade.a = fade.a+Time.deltaTime;
+			FadeScreen.color = fade;
 		}
 
 
@@ -271,7 +266,7 @@ public class MainMenu : MonoBehaviour
 		{
 			waitTime += Time.deltaTime;
 			// Buttons appear once more than 6 seconds have passed since the menu started.
-			if ((waitTime > 6) == true)
+			if (waitTime > 6)
 			{
 				waitForStartGame = false;
 				newgame.enabled=true;
