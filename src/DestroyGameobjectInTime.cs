@@ -11,6 +11,6 @@ public class DestroyGameobjectInTime : MonoBehaviour
     /// </summary>
     public void Awake()
     {
-        UnityEngine.Object.Destroy(gameObject, LifeTime);
+        Destroy(gameObject, LifeTime);
     }
 }

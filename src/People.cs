@@ -60,10 +60,9 @@ public class People : MonoBehaviour {
 				
 		lookRotation = Quaternion.LookRotation(moveDirection);
 		
-		float f = Mathf.LerpAngle(Player.eulerAngles.y, lookRotation.eulerAngles.y, Time.deltaTime*100);
-		Vector3 x = Player.eulerAngles;
-		x.y = f;
-		Player.eulerAngles = x;
+		Vector3 eulerAngles = Player.eulerAngles;
+		eulerAngles.y = Mathf.LerpAngle(eulerAngles.y, lookRotation.eulerAngles.y, Time.deltaTime*100);
+		Player.eulerAngles = eulerAngles;
 		// Normalizing first keeps the speed fixed at speed units per second at any distance.
 		moveDirection = moveDirection.normalized*speed;
 	}

@@ -61,7 +61,7 @@ public  class Player : MonoBehaviour
 	private	 float SummonTime2;
 	//barrier
 	private	 bool canBarrier = true;
-	private	 readonly float barierCooldown = 30;
+	private	 readonly float barrierCooldown = 30;
 	//camp
 	private	 bool canHeal1 = true;
 	private	 bool canHeal2 = true;
@@ -397,8 +397,8 @@ public  class Player : MonoBehaviour
 		// The barrier cooldown likewise starts only after a camp has been shielded.
 		if(!canBarrier && !selectedFromBarrier)
 		{
-			cooldownSkill3.text = ""+Mathf.FloorToInt((barierCooldown-(Time.time-SystemLib.CooldownTimeBarrier)));
-			if (Time.time-SystemLib.CooldownTimeBarrier > barierCooldown) 
+			cooldownSkill3.text = ""+Mathf.FloorToInt((barrierCooldown-(Time.time-SystemLib.CooldownTimeBarrier)));
+			if (Time.time-SystemLib.CooldownTimeBarrier > barrierCooldown) 
 			{
 				canBarrier = true;
 				var tempColor5= Skill3.color;
