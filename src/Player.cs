@@ -675,7 +675,7 @@ public  class Player : MonoBehaviour
 	
 	public	void 	 FingerGestures_OnFingerDown(int fingerIndex, Vector2 fingerPos) 
 	{
-		firstTouch = 0;
+		stationaryTime = 0;
 		if(!SystemLib.isPause)
 		{
 			if(GameObject.FindGameObjectsWithTag("Balloon").Length==0 && !selectedCamp)
@@ -761,13 +761,13 @@ public  class Player : MonoBehaviour
 		}
 	}
 
-	private float firstTouch = 0;
+	private float stationaryTime = 0;
 	public	void 	 FingerGestures_OnFingerStationary(int fingerIndex, Vector2 fingerPos, float elapsedTime)
 	{	
-		firstTouch+=Time.deltaTime;
+		stationaryTime+=Time.deltaTime;
 		// Charging starts only after the finger has rested 0.2 s, counted from the last down or
 		// drag. At 500 per second it then takes about 0.2 s more to reach 100.
-		if(!SystemLib.isPause && !selectedCamp && isCharge && ChargeCount <= 100 && SystemLib.Charge && firstTouch > 0.2f)
+		if(!SystemLib.isPause && !selectedCamp && isCharge && ChargeCount <= 100 && SystemLib.Charge && stationaryTime > 0.2f)
 		{
 			if(ChargeCount > 0)
 				ChargeUI.enabled = true;
@@ -780,7 +780,7 @@ public  class Player : MonoBehaviour
 
 	public	void 	 FingerGestures_OnFingerDragMove(int fingerIndex, Vector2 fingerPos, Vector2 delta)
 	{
-		firstTouch = 0;
+		stationaryTime = 0;
 		// More than one touch is left to the pinch handler so the crosshair does not jump.
 		if(!SystemLib.isPause && Input.touchCount <=1)
 		{
